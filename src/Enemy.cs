@@ -164,7 +164,7 @@ public class Enemy : MonoBehaviour {
 		if (coll.gameObject.tag == "Wall" && wandering == false) {
 			try {
 				WallOrientation orientation = coll.gameObject.GetComponent<Wall>().orientation;
-				if (orientation == WallOrientation.horizontal) {
+				if (orientation == WallOrientation.Horizontal) {
 					// A horizontal wall makes the target step half a radius back along x, away
 					// from the side it lay on, so the foe slides sideways instead of pushing into
 					// the wall.

@@ -8,6 +8,7 @@ public class PlayerProjectile : MonoBehaviour {
     public Vector2 direction;
     public bool active;
     public float lifespan;
+    public bool p1;
     void Start()
     {
         active = true;

@@ -366,14 +366,14 @@ public class PlayerSkills : MonoBehaviour {
             if (direction != Vector2.zero)
             {
                 var ball = (GameObject)Instantiate(fireball, transform.position, Quaternion.identity);
-                ball.GetComponent<Fireball>().direction = direction;
+                ball.GetComponent<PlayerProjectile>().direction = direction;
                 if ((int)(id) == 0)
                 {
-                    ball.GetComponent<Fireball>().p1 = true;
+                    ball.GetComponent<PlayerProjectile>().p1 = true;
                 }
                 else
                 {
-                    ball.GetComponent<Fireball>().p1 = false;
+                    ball.GetComponent<PlayerProjectile>().p1 = false;
                 }
             }
         }

@@ -178,7 +178,7 @@ public class RangedEnemy : MonoBehaviour {
 		if (coll.gameObject.tag == "Wall" && wandering == false) {
 			try {
 				WallOrientation orientation = coll.gameObject.GetComponent<Wall>().orientation;
-				if (orientation == WallOrientation.horizontal) {
+				if (orientation == WallOrientation.Horizontal) {
 					if (target.x > transform.position.x) {
 						target.x = transform.position.x;
 						target.x -= GetComponent<CircleCollider2D>().radius / 2;
