@@ -132,13 +132,14 @@ public class FightManager : MonoBehaviour
 			}
 			CheckEye();
 
-			// Once dying is set, none of this runs again, so DeathAnimation is called only once
-			// here.
 			if (GetComponent<Health>().currentHealth <= 0)
 			{
 				dying = true;
-				DeathAnimation();
 			}
+		}
+		if (dying)
+		{
+			DeathAnimation();
 		}
 	}
 

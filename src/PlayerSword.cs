@@ -24,9 +24,7 @@ public class PlayerSword : MonoBehaviour {
                 {
                     coll.GetComponent<RangedEnemy>().frozen = true;
                 }
-                // This is a separate if, not else-if, so a RangedEnemy also reaches the Enemy
-                // branch.
-                if ( coll.name == "Boss")
+                else if ( coll.name == "Boss")
                 {
                     print("lol cant freeze");
                 }
