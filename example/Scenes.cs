@@ -4,8 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Builds each scene in code, as the engine would load it: the objects that the scripts look up,
 /// with the inspector values that a scene gives them. Prefabs are built with the scene, then
-/// hidden. Trigger zones, swords and foes lie on layer 2 (Ignore Raycast) so that sight rays pass
-/// them.
+/// hidden. Triggers and foes lie on layer 2 (Ignore Raycast) so that sight rays pass them.
 /// </summary>
 public static class Scenes
 {
@@ -72,7 +71,6 @@ public static class Scenes
 		Wall(-13, 0, 1, 17, WallOrientation.Vertical);
 		Wall(13, 0, 1, 17, WallOrientation.Vertical);
 		GameObject stairs = Make("Stairs", 10, 5, null);
-		stairs.layer = 2;
 		Box(stairs, 2, 2, true);
 		stairs.AddComponent<Stairs>();
 	}
@@ -101,25 +99,22 @@ public static class Scenes
 		text.text = "The demon falls\nand the cycle is broken.";
 		text.color = new Color(1, 1, 1, 0);
 		GameObject wakeUp = Make("WakeUp", 0, -16, boss.transform);
-		wakeUp.layer = 2;
 		Box(wakeUp, 14, 2, true);
 		wakeUp.AddComponent<WakeUp>();
 
 		// The beam reaches the players' ground and hurts as an enemy sword does.
 		fight.beam = Make("Beam", 0, -14, Make("BeamRotator", 0, 38, null).transform);
 		fight.beam.tag = "EnemySword";
-		fight.beam.layer = 2;
 		fight.beam.AddComponent<ParticleSystem>();
 		Box(fight.beam, 2, 12, true);
 		fight.clawRotator = Make("ClawRotator", 0, 38, null);
 		fight.clawRotator.transform.eulerAngles = new Vector3(0, 0, 349.0566986f);
 		fight.claw = Make("Claw", 10, 0, fight.clawRotator.transform);
-		fight.claw.layer = 2;
 		Box(fight.claw, 2, 2, true);
 		fight.claw.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
 		fight.claw.AddComponent<Claw>();
 		GameObject dart = Shot("Dart", 1);
-		fight.dartLaunchers = new[] { Launcher(-9, 25, 1, dart), Launcher(9, 25, -1, dart) };
+		fight.dartLaunchers = new[] { Launcher(-9, 27, 1, dart), Launcher(9, 27, -1, dart) };
 		fight.bossPath = Make("BossPath", 0, 30, null);
 		fight.bossPath.AddComponent<SpriteRenderer>();
 		fight.bossPath.AddComponent<PathFader>().fadeTime = 1;
@@ -180,16 +175,13 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A SwordPivot child holding a Sword with a trigger, both on layer 2 so that sight rays pass
-	/// them.
+	/// A SwordPivot child holding a Sword with a trigger.
 	/// </summary>
 	private static GameObject Sword(GameObject owner, string tag)
 	{
 		GameObject pivot = Make("SwordPivot", 0, 0, owner.transform);
-		pivot.layer = 2;
 		GameObject sword = Make("Sword", 1, 0, pivot.transform);
 		sword.tag = tag;
-		sword.layer = 2;
 		Circle(sword, 0.3f, true);
 		return sword;
 	}
@@ -298,6 +290,7 @@ public static class Scenes
 		BoxCollider2D box = o.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(width, height);
 		box.isTrigger = trigger;
+		o.layer = trigger ? 2 : o.layer;
 		return box;
 	}
 
@@ -306,5 +299,6 @@ public static class Scenes
 		CircleCollider2D circle = o.AddComponent<CircleCollider2D>();
 		circle.radius = radius;
 		circle.isTrigger = trigger;
+		o.layer = trigger ? 2 : o.layer;
 	}
 }
