@@ -46,7 +46,7 @@ namespace UnityEngine
 		// (host)
 		public bool isTrigger;
 
-		internal Vector2 centre { get { return transform.position; } }
+		internal Vector2 center { get { return transform.position; } }
 
 		/// <summary>
 		/// The distance along a unit direction at which the ray from origin meets the shape: 0 when
@@ -71,7 +71,7 @@ namespace UnityEngine
 		internal override float Cast(Vector2 origin, Vector2 direction)
 		{
 			float near = 0, far = float.MaxValue;
-			Vector2 offset = origin - centre;
+			Vector2 offset = origin - center;
 			if (Slab(offset.x, direction.x, size.x/2, ref near, ref far) && Slab(offset.y, direction.y, size.y/2, ref near, ref far))
 			{
 				return near;
@@ -103,7 +103,7 @@ namespace UnityEngine
 
 		internal override float Cast(Vector2 origin, Vector2 direction)
 		{
-			Vector2 offset = origin - centre;
+			Vector2 offset = origin - center;
 			float along = offset.x*direction.x + offset.y*direction.y;
 			float outside = offset.x*offset.x + offset.y*offset.y - radius*radius;
 			if (outside <= 0)

@@ -107,7 +107,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void Destroy(Object obj)
 		{
-			Engine.doomed.Add(obj is Component ? ((Component) obj).gameObject : (GameObject) obj);
+			Engine.doomed.Add((GameObject) obj);
 		}
 
 		public static void DontDestroyOnLoad(Object obj)
