@@ -99,21 +99,25 @@ public static class Program
 			{
 				status.Append(" hp " + health.currentHealth + "/" + health.maxHealth + " mana " + health.currentMana + "/" + health.maxMana);
 			}
-			if (o.GetComponent<TextMesh>() != null)
+			TextMesh text = o.GetComponent<TextMesh>();
+			if (text != null)
 			{
-				status.Append(" text \"" + (o.GetComponent<TextMesh>().text ?? "").Replace("\n", "\\n") + "\" alpha " + Number(o.GetComponent<TextMesh>().color.a));
+				status.Append(" text \"" + (text.text ?? "").Replace("\n", "\\n") + "\" alpha " + Number(text.color.a));
 			}
-			if (o.GetComponent<Slider>() != null)
+			Slider slider = o.GetComponent<Slider>();
+			if (slider != null)
 			{
-				status.Append(" value " + Number(o.GetComponent<Slider>().value) + "/" + Number(o.GetComponent<Slider>().maxValue));
+				status.Append(" value " + Number(slider.value) + "/" + Number(slider.maxValue));
 			}
-			if (o.GetComponent<SpriteRenderer>() != null)
+			SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
+			if (sprite != null)
 			{
-				status.Append(" alpha " + Number(o.GetComponent<SpriteRenderer>().color.a));
+				status.Append(" alpha " + Number(sprite.color.a));
 			}
-			if (o.GetComponent<Camera>() != null)
+			Camera view = o.GetComponent<Camera>();
+			if (view != null)
 			{
-				status.Append(" size " + Number(o.GetComponent<Camera>().orthographicSize));
+				status.Append(" size " + Number(view.orthographicSize));
 			}
 			status.Append('\n');
 		}

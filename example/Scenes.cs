@@ -232,9 +232,10 @@ public static class Scenes
 		GameObject foe = Prefab(ai.gameObject);
 		ai.enabled = false;
 		foe.GetComponent<SpriteRenderer>().enabled = false;
-		if (foe.transform.Find("SwordPivot") != null)
+		Transform pivot = foe.transform.Find("SwordPivot");
+		if (pivot != null)
 		{
-			foe.transform.Find("SwordPivot").Find("Sword").GetComponent<SpriteRenderer>().enabled = false;
+			pivot.Find("Sword").GetComponent<SpriteRenderer>().enabled = false;
 		}
 		RockHandler rock = foe.AddComponent<RockHandler>();
 		rock.fallTime = 3;
