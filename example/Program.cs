@@ -94,6 +94,10 @@ public static class Program
 		foreach (GameObject o in UnityEngine.Object.FindObjectsOfType<GameObject>())
 		{
 			status.Append(o.name + " (" + Number(o.transform.position.x) + ", " + Number(o.transform.position.y) + ")");
+			if (o.transform.eulerAngles.z != 0)
+			{
+				status.Append(" angle " + Number(o.transform.eulerAngles.z));
+			}
 			Health health = o.GetComponent<Health>();
 			if (health != null)
 			{

@@ -40,6 +40,8 @@ public static class Scenes
 		TitleScene story = text.AddComponent<TitleScene>();
 		story.title = Make("TitleSprite", 0, 3, null);
 		story.title.AddComponent<SpriteRenderer>();
+		story.veil = Make("Veil", 0, 0, null);
+		story.veil.AddComponent<SpriteRenderer>();
 		story.p1 = Make("Hero1", -9, -4, null);
 		story.p2 = Make("Hero2", -11, -4, null);
 	}

@@ -34,14 +34,12 @@ public class PathFader : MonoBehaviour
 				Color c = GetComponent<SpriteRenderer>().color;
 				if (!fadingIn)
 				{
-					// Lerp clamps its fraction to 0..1, so with fadeTime above one the alpha stays
-					// fixed until the last second of the fade.
-					c.a = Mathf.Lerp(0.0f, 1.0f, timer);
+					c.a = Mathf.Lerp(0.0f, 1.0f, timer/fadeTime);
 					pathBlock.GetComponent<BoxCollider2D>().enabled = true;
 				}
 				else
 				{
-					c.a = Mathf.Lerp(1.0f, 0.0f, timer);
+					c.a = Mathf.Lerp(1.0f, 0.0f, timer/fadeTime);
 				}
 				GetComponent<SpriteRenderer>().color = c;
 			}

@@ -86,9 +86,11 @@ public class PlayerMovement : MonoBehaviour {
             health.currentHealth += (DataManager.i.p2.hpRegen / 2);
             health.currentMana += (DataManager.i.p2.manaRegen / 2);
         }
-        // Only health is clamped; mana can grow past maxMana.
         if (health.currentHealth > health.maxHealth) {
             health.currentHealth = health.maxHealth;
+        }
+        if (health.currentMana > health.maxMana) {
+            health.currentMana = health.maxMana;
         }
         regenTick = 1f;
     }

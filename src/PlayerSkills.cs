@@ -328,21 +328,19 @@ public class PlayerSkills : MonoBehaviour {
             }
 
             walkDirection.Normalize();
-            // This overload takes a direction as its second argument, so adding position skews the
-            // cast.
-            RaycastHit2D[] hit = Physics2D.RaycastAll(transform.position, (Vector2)transform.position + walkDirection * 10);
+            RaycastHit2D[] hit = Physics2D.RaycastAll(transform.position, walkDirection, 10);
 
             // With fewer than two hits, which counts the player's own collider, the move is a flat
-            // 3-unit jump. Otherwise the player is placed at the object that the shorter cast hits
-            // second.
+            // 3-unit jump. Otherwise the player is placed where the shorter cast meets the object
+            // that it hits second, or makes the same jump when the shorter cast meets none.
             if (hit.Length < 2)
             {
                 transform.position += ((Vector3)walkDirection * 3f);
             }
             else
             {
-                RaycastHit2D[] hit_short = Physics2D.RaycastAll(transform.position, (Vector2)transform.position + walkDirection * 2);
-                transform.position = hit_short[1].transform.position;
+                RaycastHit2D[] hit_short = Physics2D.RaycastAll(transform.position, walkDirection, 2);
+                transform.position = hit_short.Length < 2 ? transform.position + (Vector3)walkDirection * 3f : (Vector3)hit_short[1].point;
             }
         }
     }
@@ -454,9 +452,7 @@ public class PlayerSkills : MonoBehaviour {
         direction.Normalize();
         if (direction != Vector2.zero)
         {
-            // Acos returns radians but Euler expects degrees, and the y sign is lost, so up and
-            // down inputs give the same angle.
-            var path = (GameObject)Instantiate(icePath, transform.position, Quaternion.Euler(new Vector3(0f, 0f, Mathf.Acos(direction.x))));
+            var path = (GameObject)Instantiate(icePath, transform.position, Quaternion.Euler(new Vector3(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg)));
             path.GetComponent<IcePath>().direction = direction;
             if ((int)(id) == 0)
             {
@@ -487,7 +483,7 @@ public class PlayerSkills : MonoBehaviour {
         }
         direction.Normalize();
         // No zero-direction check, unlike IcePath: the wall is spawned even with no input.
-        var wall = (GameObject)Instantiate(flameWall, transform.position, Quaternion.Euler(new Vector3(0f, 0f, Mathf.Acos(direction.x))));
+        var wall = (GameObject)Instantiate(flameWall, transform.position, Quaternion.Euler(new Vector3(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg)));
         if ((int)(id) == 0)
         {
             wall.GetComponent<FlameWall>().p1 = true;

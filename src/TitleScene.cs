@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class TitleScene : MonoBehaviour 
 {
 	public GameObject p1, p2;
-	public GameObject title;
+	public GameObject title, veil;
 	bool playersWalk, fadeVeil, growing;
 	TextMesh text;
 	int progress;
@@ -68,6 +68,7 @@ public class TitleScene : MonoBehaviour
 		if (fadeVeil && alpha > 0) 
 		{
 			alpha -= 0.01f;
+			veil.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, alpha);
 		} 
 		else 
 		{

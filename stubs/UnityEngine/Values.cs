@@ -120,7 +120,9 @@ namespace UnityEngine
 		}
 
 		public static float Abs(float f) { return System.Math.Abs(f); }
-		public static float Acos(float f) { return (float) System.Math.Acos(f); }
+		public const float Rad2Deg = (float) (180/System.Math.PI);
+
+		public static float Atan2(float y, float x) { return (float) System.Math.Atan2(y, x); }
 	}
 
 	public struct Color

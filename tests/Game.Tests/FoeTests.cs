@@ -45,6 +45,8 @@ public class FoeTests
 		Assert.True(path);
 		Program.Hold(0.2f);
 		Assert.False(path);
+		Program.Hold(1/60f, "P1Fire1=1", "P1Vertical=-1");
+		Assert.Equal(270, GameObject.Find("IcePath(Clone)").transform.eulerAngles.z, 0.01);
 	}
 
 	[Fact]
@@ -52,7 +54,8 @@ public class FoeTests
 	{
 		World.Dungeon(d => d.p1.skill1 = "FlameWall");
 		World.Put("Enemy", 0, 0);
-		Program.Hold(0.1f, "P1Fire1=1");
+		Program.Hold(0.1f, "P1Fire1=1", "P1Vertical=-1");
+		Assert.Equal(270, GameObject.Find("FlameWall(Clone)").transform.eulerAngles.z, 0.01);
 		Health health = World.Get<Health>("Enemy");
 		int before = health.currentHealth;
 		Program.Hold(5/60f);

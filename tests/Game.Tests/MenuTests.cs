@@ -11,7 +11,11 @@ public class MenuTests
 		World.Load("Title");
 		TextMesh text = World.Get<TextMesh>("StoryText");
 		Transform hero = GameObject.Find("Hero1").transform;
-		Program.Hold(5.1f);
+		SpriteRenderer veil = World.Get<SpriteRenderer>("Veil");
+		Program.Hold(1.5f);
+		Assert.Equal(0.7, veil.color.a, 0.02);
+		Program.Hold(3.6f);
+		Assert.True(veil.color.a < 0.01);
 		Assert.StartsWith("Every year", text.text);
 		Assert.Equal(-9, hero.position.x);
 		Program.Hold(5.1f);

@@ -32,18 +32,20 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void RegenerationAddsHalfTheStatsEachSecondClampsHealthAndDeathLoadsGameOver()
+	public void RegenerationAddsHalfTheStatsEachSecondClampsBothAndDeathLoadsGameOver()
 	{
 		World.Dungeon(d => { d.p2.hpRegen = 10; d.p2.manaRegen = 7; });
 		Health health = World.Get<Health>("Player2");
 		health.currentHealth = 50;
-		health.currentMana = 150;
+		health.currentMana = 50;
 		Program.Hold(1.1f);
 		Assert.Equal(55, health.currentHealth);
-		Assert.Equal(153, health.currentMana);
+		Assert.Equal(53, health.currentMana);
 		health.currentHealth = 99;
+		health.currentMana = 99;
 		Program.Hold(1);
 		Assert.Equal(100, health.currentHealth);
+		Assert.Equal(100, health.currentMana);
 		health.currentHealth = 0;
 		Program.Hold(1/60f);
 		Assert.Equal("GameOver", Application.loadedLevelName);
@@ -97,10 +99,16 @@ public class PlayerTests
 		World.Dungeon(d => { d.p1.skill1 = "Blink"; d.p1.skill2 = "Blink"; });
 		Program.Hold(0.05f);
 		Program.Hold(1/60f, "P1Fire1=1", "P1Horizontal=1");
-		Assert.Equal(1 + 5/60f, GameObject.Find("Player1").transform.position.x, 0.01);
+		Assert.Equal(0.5f + 5/60f, GameObject.Find("Player1").transform.position.x, 0.01);
 		World.Put("Player1", -1, 20);
 		Program.Hold(1/60f, "P1Fire2=1", "P1Vertical=1");
 		Assert.Equal(23, GameObject.Find("Player1").transform.position.y, 0.01);
+		// The wall 7.5 ahead is in the long cast only.
+		World.Put("Player1", 5, 0);
+		Program.Hold(2);
+		Program.Hold(1/60f, "P1Fire1=1", "P1Vertical=1");
+		Assert.Equal(5, GameObject.Find("Player1").transform.position.x, 0.01);
+		Assert.Equal(3 + 5/60f, GameObject.Find("Player1").transform.position.y, 0.01);
 	}
 
 	[Fact]
