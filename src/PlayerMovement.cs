@@ -75,7 +75,7 @@ public class PlayerMovement : MonoBehaviour {
 
     void regen()
     {
-        if ((int)(playersID) == 0)
+        if (playersID == PlayerID.Player1)
         {
             // Integer stats give integer halves: hpRegen 5 adds 2 per tick, and 1 adds nothing.
             health.currentHealth += (DataManager.i.p1.hpRegen/2);
@@ -99,7 +99,7 @@ public class PlayerMovement : MonoBehaviour {
     {
         Vector2 velocity = new Vector2(0f, 0f);
 
-        if((int)(playersID) == 0)
+        if(playersID == PlayerID.Player1)
         {
             velocity.x += Input.GetAxis("P1Horizontal");
             velocity.y += Input.GetAxis("P1Vertical");
@@ -142,7 +142,7 @@ public class PlayerMovement : MonoBehaviour {
     void setStats()
     {
         // Both current values start full, and the slider ranges must match the maxima.
-        if((int)(playersID) == 0)
+        if(playersID == PlayerID.Player1)
         {
             health.maxHealth = 100 + DataManager.i.p1.hp;
             health.currentHealth = health.maxHealth;
@@ -163,7 +163,7 @@ public class PlayerMovement : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D coll)
     {
         int damageReduce;
-        if ((int)(playersID) == 0)
+        if (playersID == PlayerID.Player1)
         {
             // Integer division: armour below 20 reduces nothing, and armour 40 takes 2 off each
             // hit.
@@ -178,7 +178,7 @@ public class PlayerMovement : MonoBehaviour {
         if (coll.transform.tag == "EnemySword" || coll.transform.tag == "EnemyProjectile")
         {
             float dodge = 0f;
-            if ((int)(playersID) == 0)
+            if (playersID == PlayerID.Player1)
                 dodge = DataManager.i.p1.dodge;
             else
                 dodge = DataManager.i.p2.dodge;

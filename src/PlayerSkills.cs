@@ -49,7 +49,7 @@ public class PlayerSkills : MonoBehaviour {
         // only cast once below zero, so the first cast comes after one frame. The skill is matched
         // by exact string, and an unknown name takes the default branch, which still charges mana
         // and cooldown.
-        if((int)(id) == 0 && Input.GetAxis("P1Fire1") > 0.5f && health.currentMana >= 25 && skillOneCD < 0f)
+        if(id == PlayerID.Player1 && Input.GetAxis("P1Fire1") > 0.5f && health.currentMana >= 25 && skillOneCD < 0f)
         {
             switch (DataManager.i.p1.skill1)
             {
@@ -95,7 +95,7 @@ public class PlayerSkills : MonoBehaviour {
             health.currentMana -= 25;
             
         }
-        if ((int)(id) == 0 && Input.GetAxis("P1Fire2") > 0.5f && health.currentMana >= 25 && skillTwoCD < 0f)
+        if (id == PlayerID.Player1 && Input.GetAxis("P1Fire2") > 0.5f && health.currentMana >= 25 && skillTwoCD < 0f)
         {
             switch (DataManager.i.p1.skill2)
             {
@@ -277,7 +277,7 @@ public class PlayerSkills : MonoBehaviour {
     void Attack()
     {
         Vector2 direction = new Vector2(0.0f, 0.0f);
-        if ((int)(id) == 0)
+        if (id == PlayerID.Player1)
         {
             direction.x += Input.GetAxis("P1S2Horizontal");
             direction.y += Input.GetAxis("P1S2Vertical");
@@ -316,7 +316,7 @@ public class PlayerSkills : MonoBehaviour {
         if (id == id_a)
         {
 
-            if ((int)(id) == 0)
+            if (id == PlayerID.Player1)
             {
                 walkDirection.x = Input.GetAxis("P1Horizontal");
                 walkDirection.y = Input.GetAxis("P1Vertical");
@@ -349,7 +349,7 @@ public class PlayerSkills : MonoBehaviour {
         Vector2 direction = new Vector2(0.0f, 0.0f);
         if (id == id_a)
         {
-            if ((int)(id) == 0)
+            if (id == PlayerID.Player1)
             {
                 direction.x = Input.GetAxis("P1Horizontal");
                 direction.y = Input.GetAxis("P1Vertical");
@@ -365,7 +365,7 @@ public class PlayerSkills : MonoBehaviour {
             {
                 var ball = (GameObject)Instantiate(fireball, transform.position, Quaternion.identity);
                 ball.GetComponent<PlayerProjectile>().direction = direction;
-                if ((int)(id) == 0)
+                if (id == PlayerID.Player1)
                 {
                     ball.GetComponent<PlayerProjectile>().p1 = true;
                 }
@@ -438,7 +438,7 @@ public class PlayerSkills : MonoBehaviour {
         Vector2 direction = new Vector2(0.0f, 0.0f);
         if (id == id_a)
         {
-            if ((int)(id) == 0)
+            if (id == PlayerID.Player1)
             {
                 direction.x = Input.GetAxis("P1Horizontal");
                 direction.y = Input.GetAxis("P1Vertical");
@@ -454,7 +454,7 @@ public class PlayerSkills : MonoBehaviour {
         {
             var path = (GameObject)Instantiate(icePath, transform.position, Quaternion.Euler(new Vector3(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg)));
             path.GetComponent<IcePath>().direction = direction;
-            if ((int)(id) == 0)
+            if (id == PlayerID.Player1)
             {
                 path.GetComponent<IcePath>().p1 = true;
             }
@@ -470,7 +470,7 @@ public class PlayerSkills : MonoBehaviour {
         Vector2 direction = new Vector2(0.0f, 0.0f);
         if (id == id_a)
         {
-            if ((int)(id) == 0)
+            if (id == PlayerID.Player1)
             {
                 direction.x = Input.GetAxis("P1Horizontal");
                 direction.y = Input.GetAxis("P1Vertical");
@@ -484,7 +484,7 @@ public class PlayerSkills : MonoBehaviour {
         direction.Normalize();
         // No zero-direction check, unlike IcePath: the wall is spawned even with no input.
         var wall = (GameObject)Instantiate(flameWall, transform.position, Quaternion.Euler(new Vector3(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg)));
-        if ((int)(id) == 0)
+        if (id == PlayerID.Player1)
         {
             wall.GetComponent<FlameWall>().p1 = true;
         }
@@ -495,7 +495,7 @@ public class PlayerSkills : MonoBehaviour {
     }
     void ManaLink()
     {
-        if ((int)(id) == 0)
+        if (id == PlayerID.Player1)
         {
             // Gives 30 mana to the partner, while the caller pays the standard 25.
             GameObject.Find("Player2").GetComponent<Health>().currentMana += 30;
