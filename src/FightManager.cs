@@ -55,7 +55,7 @@ public class FightManager : MonoBehaviour
 	void Start ()
 	{
 		// The health bar's range follows the boss's Health maximum.
-		slider.GetComponent<UnityEngine.UI.Slider>().maxValue = (float) GetComponent<Health>().maxHealth;
+		slider.GetComponent<UnityEngine.UI.Slider>().maxValue = GetComponent<Health>().maxHealth;
 
 		// Eye
 		eyeOpen = false;
@@ -86,7 +86,7 @@ public class FightManager : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		slider.GetComponent<UnityEngine.UI.Slider>().value = (float) GetComponent<Health>().currentHealth;
+		slider.GetComponent<UnityEngine.UI.Slider>().value = GetComponent<Health>().currentHealth;
 		if (!dying)
 		{
 			if (bossActive)

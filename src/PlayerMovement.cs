@@ -21,12 +21,12 @@ public class PlayerMovement : MonoBehaviour {
         {
             otherPlayer = GameObject.Find("Player1");
             // Set here so the value exists before any Start runs, but Start replaces it.
-            speedMultiplier = 2f + (float)DataManager.i.p2.speed / (float)2;
+            speedMultiplier = 2f + DataManager.i.p2.speed / 2f;
         }
         else
         {
             otherPlayer = GameObject.Find("Player2");
-            speedMultiplier = 2f + (float)DataManager.i.p1.speed / (float)2;
+            speedMultiplier = 2f + DataManager.i.p1.speed / 2f;
         }
     }
 	// Use this for initialization
@@ -41,12 +41,12 @@ public class PlayerMovement : MonoBehaviour {
             otherPlayer = GameObject.Find("Player1");
             // Start runs after Awake, so this 5 + speed/3 formula is the one that applies; the
             // Awake value is overwritten. With speed 6 the multiplier is 5 + 2 = 7.
-            speedMultiplier = 5f + (float)DataManager.i.p2.speed / (float)3;
+            speedMultiplier = 5f + DataManager.i.p2.speed / 3f;
         }
         else
         {
             otherPlayer = GameObject.Find("Player2");
-            speedMultiplier = 5f + (float)DataManager.i.p1.speed / (float)3;
+            speedMultiplier = 5f + DataManager.i.p1.speed / 3f;
         }
         // Per-axis leash: 19 units apart horizontally, 10 vertically, measured from the other
         // player's position.
@@ -110,7 +110,7 @@ public class PlayerMovement : MonoBehaviour {
             velocity.y += Input.GetAxis("P2Vertical");
         }
         // Positive x means this player is to the right of the other one.
-        Vector2 distFromOther = (Vector2)(transform.position - otherPlayer.transform.position);
+        Vector2 distFromOther = transform.position - otherPlayer.transform.position;
         // Past the limit, only input that increases the gap on that axis is zeroed, so moving back
         // toward the partner still works.
         if (Mathf.Abs(distFromOther.x) > Mathf.Abs(maxDistFromOther.x))

@@ -24,7 +24,7 @@ public class PlayerProjectile : MonoBehaviour {
         }
         if (active)
         {
-            Vector2 position = (Vector2)transform.position;
+            Vector2 position = transform.position;
             position += direction * speed * Time.deltaTime;
             transform.position = position;
         }
