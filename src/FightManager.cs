@@ -179,22 +179,18 @@ public class FightManager : MonoBehaviour
 
 
 			// With a one-element array, 0 % length and 1 % length both pick element zero.
-			GameObject melee =
-				(GameObject) Instantiate(nonSpecialEnemies[0 % nonSpecialEnemies.Length],
-				                         new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
-			GameObject melee2 =
-				(GameObject) Instantiate(nonSpecialEnemies[0 % nonSpecialEnemies.Length],
-				                         new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
+			Instantiate(nonSpecialEnemies[0 % nonSpecialEnemies.Length],
+			            new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
+			Instantiate(nonSpecialEnemies[0 % nonSpecialEnemies.Length],
+			            new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
 
 
 
 
-			GameObject ranged =
-				(GameObject) Instantiate(nonSpecialEnemies[1 % nonSpecialEnemies.Length],
-				                         new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
-			GameObject ranged2 =
-				(GameObject) Instantiate(nonSpecialEnemies[1 % nonSpecialEnemies.Length],
-				                         new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
+			Instantiate(nonSpecialEnemies[1 % nonSpecialEnemies.Length],
+			            new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
+			Instantiate(nonSpecialEnemies[1 % nonSpecialEnemies.Length],
+			            new Vector3(Random.Range(-6.88f, 7.34f), Random.Range(20.0f, 34.0f), 0.0f), Quaternion.identity);
 		}
 
 		try
