@@ -19,12 +19,12 @@ public class CameraScript : MonoBehaviour
 
 	private void Update ()
 	{
-		Vector2 center = (player2.transform.position - player1.transform.position);
+		Vector2 offset = (player2.transform.position - player1.transform.position);
 		// Lerp clamps at 18.36 units apart, e.g. 9.18 apart gives the size halfway between minSize
 		// and maxSize.
-		GetComponent<Camera>().orthographicSize = Mathf.Lerp(minSize, maxSize, (center.magnitude/18.36f));
-		center /= 2.0f;
-		Vector3 cameraPoint = player1.transform.position + (Vector3) center;
+		GetComponent<Camera>().orthographicSize = Mathf.Lerp(minSize, maxSize, (offset.magnitude/18.36f));
+		offset /= 2.0f;
+		Vector3 cameraPoint = player1.transform.position + (Vector3) offset;
 		// Fixed depth keeps the orthographic camera in front of the 2D scene.
 		cameraPoint.z = -10;
 		transform.position = cameraPoint;
